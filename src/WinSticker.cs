@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class WinSticker : MonoBehaviour
+{
+    [Header("Stickers")]
+    public Image stickerImg;
+    public Sprite identificationSticker;
+    public Sprite handWashingSticker;
+    public Sprite medicationSticker;
+
+    [Header("Texts")]
+    public Text feedbackText;
+    public Text topText;
+    public Text downText;
+
+    Dictionary<string, string> texts = new Dictionary<string, string>();
+
+    void Awake()
+    {
+        texts = Texts.GetData("archives/dataTexts", "WinSticker");
+        topText.text = texts["TopText"];
+    }
+
+    void Start()
+    {
+        EventManager.StartListening<BasicEvent>("OnShowIdentificationStickerScreen", OnWonIdentificationSticker);
+        EventManager.StartListening<BasicEvent>("OnShowHandWashingStickerScreen", OnWonHanWashingSticker);
+        EventManager.StartListening<BasicEvent>("OnShowMedicationStickerScreen", OnWonMedicationSticker);
+        EventManager.StartListening<BasicEvent>("OnHideStickerScreen", OnHideStickerScreen);
+    }
+
+    private void OnWonIdentificationSticker(BasicEvent e)
+    {
+        ShowStickerScreen();
+        stickerImg.sprite = identificationSticker;
+        feedbackText.text = texts["IdentificationFeedbackText"];
+
+        downText.text = texts["DownText"];
+        downText.text += texts["IdentificationText"];
+    }
+
+    private void OnWonHanWashingSticker(BasicEvent e)
+    {
+        ShowStickerScreen();
+        stickerImg.sprite = handWashingSticker;
+        feedbackText.text = texts["HandWashingFeedbackText"];
+
+        downText.text = texts["DownText"];
+        downText.text += texts["HandWashingText"];
+    }
+
+    private void OnWonMedicationSticker(BasicEvent e)
+    {
+        ShowStickerScreen();
+        stickerImg.sprite = medicationSticker;
+        feedbackText.text = texts["MedicationFeedbackText"];
+
+        downText.text = texts["DownText"];
+        downText.text += texts["MedicationText"];
+    }
+
+    private void ShowStickerScreen()
+    {
+        GetComponent<Animator>().SetTrigger("Show");
+    }
+
+    private void OnHideStickerScreen(BasicEvent e)
+    {
+        GetComponent<Animator>().SetTrigger("Hide");
+    }
+
+    private void OnDestroy()
+    {
+        EventManager.StopListening<BasicEvent>("OnShowIdentificationStickerScreen", OnWonIdentificationSticker);
+        EventManager.StopListening<BasicEvent>("OnShowHandWashingStickerScreen", OnWonHanWashingSticker);
+        EventManager.StopListening<BasicEvent>("OnShowMedicationStickerScreen", OnWonMedicationSticker);
+        EventManager.StopListening<BasicEvent>("OnHideStickerScreen", OnHideStickerScreen);
+    }
+}

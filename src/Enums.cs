@@ -1,21 +1,8 @@
 /*
- * Names the game's scenes and the kinds of screen fade, including combined in-then-out and
- * out-then-in fades.
+ * Names the kinds of screen fade, including combined in-then-out and out-then-in fades; the
+ * game's scenes are named in SceneController.cs.
  */
 using UnityEngine;
-
-public enum SCENES
-{
-    Splash,
-    Password,
-    Tutorial,
-    StartMenu,
-    MenuSection,
-    Identification,
-    HandWashing,
-    Medication,
-    End
-};
 
 public enum FadeType
 {

@@ -15,7 +15,7 @@ namespace UnityEngine
 
         public static float deltaTime { get; internal set; }
 
-        public static float time { get; internal set; }
+        internal static float time;
     }
 
     public static class Mathf
@@ -136,7 +136,7 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    [AttributeUsage(AttributeTargets.Field)]
     public class HeaderAttribute : Attribute
     {
         public HeaderAttribute(string header)

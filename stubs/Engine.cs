@@ -28,7 +28,7 @@ namespace UnityEngine
         internal static List<Action> sceneBuilders = new List<Action>();
         internal static Scene building;
 
-        static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>Registers a scene under its name; the order of registration gives its build index.</summary>
         public static void RegisterScene(string name, Action build)
@@ -71,7 +71,8 @@ namespace UnityEngine
             Time.deltaTime = FrameStep * Time.timeScale;
             Time.time += Time.deltaTime;
 
-            foreach (MonoBehaviour script in Scripts())
+            List<MonoBehaviour> scripts = objects.ToList().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+            foreach (MonoBehaviour script in scripts)
             {
                 if (script && script.awoken && !script.started && script.isActiveAndEnabled)
                 {
@@ -81,7 +82,7 @@ namespace UnityEngine
                         script.StartCoroutine(routine);
                 }
             }
-            foreach (MonoBehaviour script in Scripts())
+            foreach (MonoBehaviour script in scripts)
             {
                 if (script && script.started && script.isActiveAndEnabled)
                     Call(script, "Update");
@@ -99,11 +100,6 @@ namespace UnityEngine
         {
             if (building == null)
                 Console.WriteLine(line);
-        }
-
-        static List<MonoBehaviour> Scripts()
-        {
-            return objects.ToList().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
         }
 
         /// <summary>Calls Awake on the scripts of an object that is shown and of its shown children.</summary>
@@ -139,14 +135,13 @@ namespace UnityEngine
 
         static object Call(MonoBehaviour script, string name)
         {
-            string key = script.GetType().FullName + "." + name;
             MethodInfo method;
-            if (!methods.TryGetValue(key, out method))
+            if (!methods.TryGetValue((script.GetType(), name), out method))
             {
                 for (Type type = script.GetType(); method == null && type != typeof(MonoBehaviour); type = type.BaseType)
                     method = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic |
                                                   BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                methods[key] = method;
+                methods[(script.GetType(), name)] = method;
             }
             try
             {

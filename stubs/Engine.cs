@@ -71,7 +71,7 @@ namespace UnityEngine
             Time.deltaTime = FrameStep * Time.timeScale;
             Time.time += Time.deltaTime;
 
-            List<MonoBehaviour> scripts = objects.ToList().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+            List<MonoBehaviour> scripts = Shown<MonoBehaviour>();
             foreach (MonoBehaviour script in scripts)
             {
                 if (script && script.awoken && !script.started && script.isActiveAndEnabled)

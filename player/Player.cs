@@ -25,7 +25,7 @@ public static class Player
         if (port != null)
             ServersStandIn.Start(int.Parse(port), Environment.GetEnvironmentVariable("RESULTS_FILE") ?? "results.txt");
 
-        Build(args.Length > 0 ? args[0] : SCENES.Splash.ToString());
+        Build(args.Length > 0 ? args[0] : SCENES.Password.ToString());
         string line;
         while (!Engine.Quit && (line = Console.ReadLine()) != null)
             Run(line);

@@ -91,8 +91,11 @@ public class ScrollerKitchen : MonoBehaviour {
             while (timeZoom < 5.0f)
             {
                 timeZoom += Time.deltaTime;
-                cam.transform.Translate(new Vector3(-0.005f, -0.01f, 0));
-                cam.orthographicSize -= 0.01f;
+                if (Time.timeScale > 0)
+                {
+                    cam.transform.Translate(new Vector3(-0.005f, -0.01f, 0));
+                    cam.orthographicSize -= 0.01f;
+                }
                 yield return null;
             }
         }

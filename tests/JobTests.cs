@@ -164,8 +164,14 @@ public class JobTests : GameTest
     {
         StartSection("Medication");
         WaitFor("QuizPanel shown");
-        Run("wait 16");
-        Assert.True(Find<Camera>("Main Camera").orthographicSize < 5f);
+        Run("wait 14", "click Pause");
+        Camera camera = Find<Camera>("Main Camera");
+        float size = camera.orthographicSize;
+        Assert.True(size < 5f);
+        Run("wait 10");
+        Assert.Equal(size, camera.orthographicSize);
+        Run("click Play", "wait 2");
+        Assert.True(camera.orthographicSize < size);
 
         Run("click Answer 2");
         WaitFor("drawerZoom shown");

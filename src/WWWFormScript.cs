@@ -172,6 +172,7 @@ public class WWWFormScript : MonoBehaviour
 
         // Yielding the send operation pauses the coroutine until the request finishes.
         yield return download.SendWebRequest();
+        download.Dispose();
     }
     #endregion
 }

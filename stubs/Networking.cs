@@ -2,6 +2,7 @@
  * Stand-in for Unity's web requests (UnityEngine.Networking). A request does real HTTP through
  * HttpClient, which honours the standard http_proxy setting, and is finished when SendWebRequest
  * returns. While the device is offline (Application.internetReachability) it fails as a network error.
+ * Dispose releases the request and its body.
  */
 using System;
 using System.Net.Http;
@@ -23,7 +24,7 @@ namespace UnityEngine.Networking
     {
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static HttpClient client;
         HttpRequestMessage request;
@@ -66,6 +67,11 @@ namespace UnityEngine.Networking
                 error = e.Message;
             }
             return new UnityWebRequestAsyncOperation();
+        }
+
+        public void Dispose()
+        {
+            request.Dispose();
         }
     }
 }

@@ -31,8 +31,8 @@ public class EndSceneScript : MonoBehaviour
 	#region lifecycle ------------------------------------------------------------
 	private void Awake()
 	{
-		texts = Texts.GetData( "archives/dataTexts", "End" );
-		thanksText.text = texts["Thanks"];
+		texts = Texts.GetData( CommonTexts.TEXTS_PATH, CommonTexts.ScreenIds.END );
+		thanksText.text = texts[CommonTexts.EndIds.THANKS];
 		SceneController.Instance.SetInterfaceButtons(SCENES.End);
 
 	}

@@ -68,15 +68,15 @@ public class HandWashingSceneScript : MonoBehaviour
 	#region lifecycle ------------------------------------------------------------
 	void Awake()
 	{
-		texts = Texts.GetData("archives/dataTexts", "HandWashingSection");
-		handsText.text = texts["Hands"];
-		carousel01Text.text = texts["Carousel01"];
-		carousel02Text.text = texts["Carousel02"];
-		carousel03Text.text = texts["Carousel03"];
-		carousel04Text.text = texts["Carousel04"];
-		carousel05Text.text = texts["Carousel05"];
-		carousel06Text.text = texts["Carousel06"];
-		carousel07Text.text = texts["Carousel07"];
+		texts = Texts.GetData(CommonTexts.TEXTS_PATH, CommonTexts.ScreenIds.HAND_WASHING);
+		handsText.text = texts[CommonTexts.HandWashingSectionIds.HANDS];
+		carousel01Text.text = texts[CommonTexts.HandWashingSectionIds.CAROUSEL_01];
+		carousel02Text.text = texts[CommonTexts.HandWashingSectionIds.CAROUSEL_02];
+		carousel03Text.text = texts[CommonTexts.HandWashingSectionIds.CAROUSEL_03];
+		carousel04Text.text = texts[CommonTexts.HandWashingSectionIds.CAROUSEL_04];
+		carousel05Text.text = texts[CommonTexts.HandWashingSectionIds.CAROUSEL_05];
+		carousel06Text.text = texts[CommonTexts.HandWashingSectionIds.CAROUSEL_06];
+		carousel07Text.text = texts[CommonTexts.HandWashingSectionIds.CAROUSEL_07];
 		SceneController.Instance.SetInterfaceButtons(SCENES.HandWashing);
 		EventManager.StartListening<BasicEvent>("OnQuestionaAnswered", ContinueGame);
 	}

@@ -63,11 +63,11 @@ public class IdentificationSceneScript : MonoBehaviour
 	#region lifecycle ------------------------------------------------------------
 	void Awake()
 	{
-		texts = Texts.GetData("archives/dataTexts", "IdentificationSection");
-		dataBubbleText.text = texts["DataTextBubble"];
-		luciaBubbleText.text = texts["LuciaTextBubble"];
-		allergiesBubbleText.text = texts["AllergiesTextBubble"];
-		mateoBubbleText.text = texts["MateoTextBubble"];
+		texts = Texts.GetData(CommonTexts.TEXTS_PATH, CommonTexts.ScreenIds.IDENTIFICATION);
+		dataBubbleText.text = texts[CommonTexts.IdentificationSectionIds.DATA_TEXT_BUBBLE];
+		luciaBubbleText.text = texts[CommonTexts.IdentificationSectionIds.LUCIA_TEXT_BUBBLE];
+		allergiesBubbleText.text = texts[CommonTexts.IdentificationSectionIds.ALLERGIES_TEXT_BUBBLE];
+		mateoBubbleText.text = texts[CommonTexts.IdentificationSectionIds.MATEO_TEXT_BUBBLE];
 		SceneController.Instance.SetInterfaceButtons(SCENES.Identification);
 		EventManager.StartListening<BasicEvent>("OnQuestionaAnswered", ContinueGame);
 	}

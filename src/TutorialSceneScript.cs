@@ -44,15 +44,15 @@ public class TutorialSceneScript : MonoBehaviour
 
     void Awake()
     {
-        texts = Texts.GetData("archives/dataTexts", "Tutorial");
+        texts = Texts.GetData(CommonTexts.TEXTS_PATH, CommonTexts.ScreenIds.TUTORIAL);
 
-        tutorialText01.text = texts["Text01"];
-        tutorialText02.text = texts["Text02"];
-        tutorialText03.text = texts["Text03"];
-        tutorialText04.text = texts["Text04"];
-        tutorialText05Top.text = texts["Text05_Top"];
-        tutorialText05Down.text = texts["Text05_Down"];
-        tutorialText06.text = texts["Text06"];
+        tutorialText01.text = texts[CommonTexts.TutorialIds.TEXT01];
+        tutorialText02.text = texts[CommonTexts.TutorialIds.TEXT02];
+        tutorialText03.text = texts[CommonTexts.TutorialIds.TEXT03];
+        tutorialText04.text = texts[CommonTexts.TutorialIds.TEXT04];
+        tutorialText05Top.text = texts[CommonTexts.TutorialIds.TEXT05_TOP];
+        tutorialText05Down.text = texts[CommonTexts.TutorialIds.TEXT05_DOWN];
+        tutorialText06.text = texts[CommonTexts.TutorialIds.TEXT06];
 
         SceneController.Instance.SetInterfaceButtons(SCENES.Tutorial);
     }

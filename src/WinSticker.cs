@@ -19,8 +19,8 @@ public class WinSticker : MonoBehaviour
 
     void Awake()
     {
-        texts = Texts.GetData("archives/dataTexts", "WinSticker");
-        topText.text = texts["TopText"];
+        texts = Texts.GetData(CommonTexts.TEXTS_PATH, CommonTexts.ScreenIds.WIN_STICKER);
+        topText.text = texts[CommonTexts.WinStickerIds.TOP_TEXT];
     }
 
     void Start()
@@ -35,30 +35,30 @@ public class WinSticker : MonoBehaviour
     {
         ShowStickerScreen();
         stickerImg.sprite = identificationSticker;
-        feedbackText.text = texts["IdentificationFeedbackText"];
+        feedbackText.text = texts[CommonTexts.WinStickerIds.IDENTIFICATION_FEEDBACK];
 
-        downText.text = texts["DownText"];
-        downText.text += texts["IdentificationText"];
+        downText.text = texts[CommonTexts.WinStickerIds.DOWN_TEXT];
+        downText.text += texts[CommonTexts.WinStickerIds.IDENTIFICATION_TITLE];
     }
 
     private void OnWonHanWashingSticker(BasicEvent e)
     {
         ShowStickerScreen();
         stickerImg.sprite = handWashingSticker;
-        feedbackText.text = texts["HandWashingFeedbackText"];
+        feedbackText.text = texts[CommonTexts.WinStickerIds.HAND_WASHING_FEEDBACK];
 
-        downText.text = texts["DownText"];
-        downText.text += texts["HandWashingText"];
+        downText.text = texts[CommonTexts.WinStickerIds.DOWN_TEXT];
+        downText.text += texts[CommonTexts.WinStickerIds.HAND_WASHING_TITLE];
     }
 
     private void OnWonMedicationSticker(BasicEvent e)
     {
         ShowStickerScreen();
         stickerImg.sprite = medicationSticker;
-        feedbackText.text = texts["MedicationFeedbackText"];
+        feedbackText.text = texts[CommonTexts.WinStickerIds.MEDICATION_FEEDBACK];
 
-        downText.text = texts["DownText"];
-        downText.text += texts["MedicationText"];
+        downText.text = texts[CommonTexts.WinStickerIds.DOWN_TEXT];
+        downText.text += texts[CommonTexts.WinStickerIds.MEDICATION_TITLE];
     }
 
     private void ShowStickerScreen()

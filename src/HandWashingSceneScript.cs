@@ -269,10 +269,10 @@ public class HandWashingSceneScript : MonoBehaviour
 		yield return new WaitForSeconds( time );
 		SoundController.Instance.PlayVoice( endNarration );
 
-		EventManager.TriggerEvent ("OnShowHandWashingStickerScreen" , null);
+		EventManager.TriggerEvent (CommonTexts.ON_SHOW_HAND_WASHING_STICKER , null);
 		yield return new WaitForSeconds( endNarration.length + WAIT_TIME );
 
-		EventManager.TriggerEvent ("OnHideStickerScreen", null);
+		EventManager.TriggerEvent (CommonTexts.ON_HIDE_STICKER, null);
 		SceneController.Instance.FadeAndLoadScene( SCENES.MenuSection.ToString() );
 	}
 

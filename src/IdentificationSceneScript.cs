@@ -234,10 +234,10 @@ public class IdentificationSceneScript : MonoBehaviour
 		yield return new WaitForSeconds( time );
 		SoundController.Instance.PlayVoice( endNarration );
 
-		EventManager.TriggerEvent ("OnShowIdentificationStickerScreen" , null);
+		EventManager.TriggerEvent (CommonTexts.ON_SHOW_IDENTIFICATION_STICKER , null);
 		yield return new WaitForSeconds( endNarration.length + WAIT_TIME );
 
-		EventManager.TriggerEvent ("OnHideStickerScreen", null);
+		EventManager.TriggerEvent (CommonTexts.ON_HIDE_STICKER, null);
 		SceneController.Instance.FadeAndLoadScene( SCENES.MenuSection.ToString() );
 	}
 

@@ -110,10 +110,10 @@ public class MedicationSceneScript : MonoBehaviour
     {
         yield return new WaitForSeconds(time);
         SoundController.Instance.PlayVoice(endNarration);
-        EventManager.TriggerEvent("OnShowMedicationStickerScreen", null);
+        EventManager.TriggerEvent(CommonTexts.ON_SHOW_MEDICATION_STICKER, null);
 
         yield return new WaitForSeconds(endNarration.length + WAIT_TIME);
-        EventManager.TriggerEvent("OnHideStickerScreen", null);
+        EventManager.TriggerEvent(CommonTexts.ON_HIDE_STICKER, null);
         SceneController.Instance.FadeAndLoadScene(SCENES.End.ToString());
     }
 

@@ -25,10 +25,10 @@ public class WinSticker : MonoBehaviour
 
     void Start()
     {
-        EventManager.StartListening<BasicEvent>("OnShowIdentificationStickerScreen", OnWonIdentificationSticker);
-        EventManager.StartListening<BasicEvent>("OnShowHandWashingStickerScreen", OnWonHanWashingSticker);
-        EventManager.StartListening<BasicEvent>("OnShowMedicationStickerScreen", OnWonMedicationSticker);
-        EventManager.StartListening<BasicEvent>("OnHideStickerScreen", OnHideStickerScreen);
+        EventManager.StartListening<BasicEvent>(CommonTexts.ON_SHOW_IDENTIFICATION_STICKER, OnWonIdentificationSticker);
+        EventManager.StartListening<BasicEvent>(CommonTexts.ON_SHOW_HAND_WASHING_STICKER, OnWonHanWashingSticker);
+        EventManager.StartListening<BasicEvent>(CommonTexts.ON_SHOW_MEDICATION_STICKER, OnWonMedicationSticker);
+        EventManager.StartListening<BasicEvent>(CommonTexts.ON_HIDE_STICKER, OnHideStickerScreen);
     }
 
     private void OnWonIdentificationSticker(BasicEvent e)
@@ -73,9 +73,9 @@ public class WinSticker : MonoBehaviour
 
     private void OnDestroy()
     {
-        EventManager.StopListening<BasicEvent>("OnShowIdentificationStickerScreen", OnWonIdentificationSticker);
-        EventManager.StopListening<BasicEvent>("OnShowHandWashingStickerScreen", OnWonHanWashingSticker);
-        EventManager.StopListening<BasicEvent>("OnShowMedicationStickerScreen", OnWonMedicationSticker);
-        EventManager.StopListening<BasicEvent>("OnHideStickerScreen", OnHideStickerScreen);
+        EventManager.StopListening<BasicEvent>(CommonTexts.ON_SHOW_IDENTIFICATION_STICKER, OnWonIdentificationSticker);
+        EventManager.StopListening<BasicEvent>(CommonTexts.ON_SHOW_HAND_WASHING_STICKER, OnWonHanWashingSticker);
+        EventManager.StopListening<BasicEvent>(CommonTexts.ON_SHOW_MEDICATION_STICKER, OnWonMedicationSticker);
+        EventManager.StopListening<BasicEvent>(CommonTexts.ON_HIDE_STICKER, OnHideStickerScreen);
     }
 }

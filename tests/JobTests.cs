@@ -225,7 +225,7 @@ public class JobTests : GameTest
             Assert.Equal(char.ToLower(sections[section][0]) + sections[section].Substring(1) + "Sticker",
                          Find<Image>("sticker").sprite.name);
 
-            EventManager.TriggerEvent("OnHideStickerScreen", null);
+            EventManager.TriggerEvent(CommonTexts.ON_HIDE_STICKER, null);
             WaitFor("WinSticker animates Hide");
         }
     }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 /// <summary>
 /// Manages questions whose answers are shown as text buttons
@@ -17,13 +16,13 @@ public class TextQuestionEngine : QuestionEngine
 		if ( answersGrid.transform.childCount > 1 )
 		{
         	for ( int i = 1; i < answersGrid.transform.childCount; i++ )
-		        UnityEngine.Object.Destroy ( answersGrid.transform.GetChild ( i ).gameObject );
+		        Destroy ( answersGrid.transform.GetChild ( i ).gameObject );
 		}
 		SetQuestionText( q.QuestionText );
 
         for ( int i = 0; i < q.AnswersTexts.Count; i++ )
 		{
-			GameObject tempAnswerObj = UnityEngine.Object.Instantiate ( answerObj );
+			GameObject tempAnswerObj = Instantiate ( answerObj );
 			tempAnswerObj.GetComponent<Answer> ().AnswerText = q.AnswersTexts[i];
 			tempAnswerObj.GetComponent<Answer> ().Result = q.AnswersResults[i];
             tempAnswerObj.GetComponent<Answer>().Id = q.AnswersIds[i];

@@ -13,18 +13,18 @@ public class BasicJsonParser : JsonParser {
 
     public Dictionary<string, string> GetData(string dialogId)
     {
-        Dictionary<string, string> resultEvents = new Dictionary<string, string>();
+        Dictionary<string, string> resultEntries = new Dictionary<string, string>();
         try
         {
             // A missing dialogId throws KeyNotFoundException, which is logged along with the file
             // name and becomes a null return, so a caller that indexes the result, like
             // ManagerExitGame, will then throw.
-            Dictionary<string, object> Events = (Dictionary<string, object>)dictLanguage[dialogId];
-            foreach (KeyValuePair<string, object> item in Events)
+            Dictionary<string, object> entries = (Dictionary<string, object>)dictLanguage[dialogId];
+            foreach (KeyValuePair<string, object> item in entries)
             {
-                resultEvents.Add(item.Key.ToString(), item.Value.ToString());
+                resultEntries.Add(item.Key, item.Value.ToString());
             }
-            return resultEvents;
+            return resultEntries;
         }
         catch (KeyNotFoundException e)
         {

@@ -80,7 +80,7 @@ public class TutorialSceneScript : MonoBehaviour
 
                 yield return new WaitForSeconds(tutorialNarration01.length);
                 mouthAnimator.SetTrigger("NoSpeak");
-                StartCoroutine(ShowNextStep(2));
+                StartCoroutine(ShowNextStep(WAIT_TIME));
 
                 break;
             case 2:
@@ -94,7 +94,7 @@ public class TutorialSceneScript : MonoBehaviour
 
                 yield return new WaitForSeconds(tutorialNarration02.length);
                 mouthAnimator.SetTrigger("NoSpeak");
-                StartCoroutine(ShowNextStep(2));
+                StartCoroutine(ShowNextStep(WAIT_TIME));
                 break;
             case 3:
                 StartCoroutine(tutorialGroup02.GetComponent<Fader>().Fade(FadeType.Out));
@@ -136,7 +136,7 @@ public class TutorialSceneScript : MonoBehaviour
 
                 yield return new WaitForSeconds(tutorialNarration05.length);
                 mouthAnimator.SetTrigger("NoSpeak");
-                StartCoroutine(ShowNextStep(2));
+                StartCoroutine(ShowNextStep(WAIT_TIME));
                 break;
             case 6:
                 StartCoroutine(tutorialGroup05.GetComponent<Fader>().Fade(FadeType.Out));
@@ -145,7 +145,7 @@ public class TutorialSceneScript : MonoBehaviour
                 yield return new WaitForSeconds(1f);
 
                 yield return new WaitForSeconds(4f);
-                StartCoroutine(ShowNextStep(2));
+                StartCoroutine(ShowNextStep(WAIT_TIME));
                 break;
             case 7:
                 SceneController.Instance.FadeAndLoadScene(SCENES.StartMenu.ToString());

@@ -53,7 +53,7 @@ public class ScrollerKitchen : MonoBehaviour {
 
             if (moveScene)
             {
-                staticScene.gameObject.transform.Translate(speed * 0.01f, 0, 0);
+                staticScene.transform.Translate(speed * 0.01f, 0, 0);
             }
         }
     }

@@ -243,11 +243,6 @@ namespace UnityEngine
 
         public Transform transform { get; private set; }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         internal Scene scene
         {
             get { return transform.parent == null ? ownScene : transform.parent.gameObject.scene; }

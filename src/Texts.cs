@@ -30,11 +30,11 @@ public class Texts : MonoBehaviour
 
     private static BasicJsonParser GetParser(string pathjson)
     {
-        BasicJsonParser        tmp = null;
+        BasicJsonParser        existing = null;
 
         // Checking with TryGetValue first avoids adding the same path twice, which Dictionary.Add
         // would reject with an exception.
-        if (!parsers.TryGetValue(pathjson, out tmp))
+        if (!parsers.TryGetValue(pathjson, out existing))
         {
             parsers.Add(pathjson, new BasicJsonParser(pathjson));
         }

@@ -58,17 +58,17 @@ public class WaterScript : MonoBehaviour
         // The fade starts from the left background's colour with alpha forced to 1, and the same
         // colour is written to all three sprites, so the right background and the water take on
         // the left one's tint.
-        Color tmp = fondoIzq.GetComponent<SpriteRenderer>().color;
-        tmp.a = 1f;
+        Color fadeColor = fondoIzq.GetComponent<SpriteRenderer>().color;
+        fadeColor.a = 1f;
 
         while (fondoIzq.GetComponent<SpriteRenderer>().color.a > 0.0f)
         {
             // Alpha drops by deltaTime each frame, so the fade takes about one second at normal
             // time scale, and the loop stops once alpha reaches 0 or below.
-            tmp.a -= Time.deltaTime;
-            fondoIzq.GetComponent<SpriteRenderer>().color = tmp;
-            fondoDer.GetComponent<SpriteRenderer>().color = tmp;
-            waterRenderer.color = tmp;
+            fadeColor.a -= Time.deltaTime;
+            fondoIzq.GetComponent<SpriteRenderer>().color = fadeColor;
+            fondoDer.GetComponent<SpriteRenderer>().color = fadeColor;
+            waterRenderer.color = fadeColor;
             yield return null;
         }
 
